@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Interpolation curve for morph animation.
+/// </summary>
+public enum MegaMorphAnimType
+{
+	Bezier,
+	Hermite
+}
