@@ -39,9 +39,7 @@ public class MouseInputController : MonoBehaviour {
             scroll = 0f;
         }
 
-        // Sent every frame, so zero reaches the camera whenever the wheel is idle.
-        camera.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
-
+        // Zero is sent only on the first idle frame after scrolling, as the keyboard does.
         if (scroll == 0)
         {
             //was still zooming last frame
@@ -54,6 +52,8 @@ public class MouseInputController : MonoBehaviour {
         {
             camera.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
         }
+
+        lastScroll = scroll;
     }
 
     private void InputMouseMovement()

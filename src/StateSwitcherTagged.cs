@@ -114,6 +114,10 @@ public class StateSwitcherTagged : MonoBehaviour {
 		}
 	}
 
+	private void OnGUI(){
+		DrawGUI();
+	}
+
     public void DrawGUI()
     {
 		string label = stateLabels[currentState];

@@ -27,8 +27,7 @@ public class UIInfoWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Virtual so subclasses can extend setup; the close handler is empty here and does nothing by
-    /// default.
+    /// Virtual so subclasses can extend setup; the close handler deactivates the window.
     /// </summary>
     protected virtual void Awake()
     {
@@ -38,5 +37,6 @@ public class UIInfoWindow : MonoBehaviour
 
     protected virtual void OnCloseButtonClick(GameObject sender)
     {
+        gameObject.SetActive(false);
     }
 }

@@ -212,10 +212,9 @@ public class UIRadioButtonGroup : MonoBehaviour {
             DeactivateButton(i, false);
         }
 
-        // activeButtonIndex is set to 0 here, and the call below then overwrites it with 1.
         activeButtonIndex = 0;
 
-        ActivateButton(1, false);
+        ActivateButton(0, false);
     }
 
     private void DeactivateAllButtons() {
