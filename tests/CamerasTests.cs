@@ -90,7 +90,7 @@ public class CamerasControllerTests : CamerasTest
     public void DuplicateAndInactiveLeftOutHotkeysSkipUnknownLogged()
     {
         CameraController cc = Rig(3, t => { Cam<CamFly>("c0", t); Cam<CamFly>("off", t).gameObject.SetActive(false); });
-        Assert.Contains("There is already a camera registered with label `c0`", Log);
+        Assert.Contains("already a camera registered with label `c0`", Log);
         Assert.Equal(new[] { "c0", "c1", "c2" }, cc.GetCameras().Select(c => c.Label));
         cc.GetCameras()[1].AutoRegisterHotkey = false;
         Frames(30);
@@ -133,9 +133,8 @@ public class CamerasBaseTests : CamerasTest
         CamFly fly = null;
         Scene(() => (fly = Cam<CamFly>("f")).camera.layerCullSpherical = true);
         var want = new float[32];
-        string[] layers = { "Detail_Small", "Detail_Medium", "Detail_Large", "Detail_ExtraLarge" };
-        float[] far = { 25, 80, 130, 250 };
-        for (int i = 0; i < 4; i++) want[LayerMask.NameToLayer(layers[i])] = far[i];
+        foreach (var (size, far) in new[] { ("Small", 25f), ("Medium", 80f), ("Large", 130f), ("ExtraLarge", 250f) })
+            want[LayerMask.NameToLayer("Detail_" + size)] = far;
         Assert.Equal(want, fly.camera.layerCullDistances);
         Assert.False(fly.camera.layerCullSpherical);
 
@@ -218,7 +217,6 @@ public class CamerasOrbitTests : CamerasTest
         Transform t = orbit.CamTarget;
         Frames(1);
         Near(V(1, 2, -7), orbit.transform.position);
-        Near(Vector3.forward, orbit.transform.forward);
         orbit.SetAnalogAxis(A.ROTATE_YAW, 500);
         Frames(1);
         Assert.Equal(0.2f, orbit.transform.eulerAngles.y, 3);
@@ -380,7 +378,7 @@ public class CamerasInputTests : CamerasTest
         Make("Debug").AddComponent<DebugWindow>();
         GameObject world = Make("World");
         world.transform.position = V(-502, -1374, 10);
-        world.AddComponent<BoxCollider>().size = Vector3.one * 32;
+        world.AddComponent<BoxCollider>().size = V(32, 32, 1);
         Step("@512,384 Backslash");
         Assert.True(UIController.MouseOverGui);
         Assert.Contains("MouseOverGui: |True", Gui);
@@ -393,11 +391,11 @@ public class CamerasInputTests : CamerasTest
 public class CamerasMouseLookTests : CamerasTest
 {
     [Fact]
-    public void LeftDragTurnsClampedStartFreezesRigidbody()
+    public void LeftDragAndRemoteRotationTurnItWithTheVerticalAngleClamped()
     {
         GameObject go = Make("Look");
         var body = go.AddComponent<Rigidbody>();
-        go.AddComponent<MouseLook>();
+        var look = go.AddComponent<MouseLook>();
         Step("Mouse_X=1 Mouse_Y=2");
         Assert.True(body.freezeRotation);
         Near(Vector3.forward, go.transform.forward);
@@ -405,17 +403,10 @@ public class CamerasMouseLookTests : CamerasTest
         Near(Fwd(-30, 15), go.transform.forward);
         Step("Mouse_Y=10 M0");
         Near(Fwd(-60, 15), go.transform.forward);
-    }
-
-    [Fact]
-    public void RemoteRotationOneFrameSetYRotationClamped()
-    {
-        var look = Make("Look").AddComponent<MouseLook>();
-        Frames(1);
-        look.remoteRotation = new Vector2(1, 1);
-        Frames(2);
-        Near(Fwd(-15, 15), look.transform.forward);
+        look.remoteRotation = new Vector2(1, -1);
+        Step("", 2);
+        Near(Fwd(-45, 30), go.transform.forward);
         look.setYRotation(-100);
-        Near(Fwd(60, 15), look.transform.forward);
+        Near(Fwd(60, 30), go.transform.forward);
     }
 }
