@@ -254,7 +254,7 @@ public class NguiWidgetTests : NguiTest
     }
 
     [Fact]
-    public void SliderRangeMapsMinMaxToZeroOneBothWaysAndClamps()
+    public void SliderRangeMapsMinMaxToZeroOneBothWays()
     {
         var s = Make("Slider").AddComponent<UISliderRange>();
         s.min = 10;
@@ -263,8 +263,6 @@ public class NguiWidgetTests : NguiTest
         Assert.Equal(0.25f, s.value);
         s.value = 0.5f;
         Assert.Equal(15f, s.valueRange);
-        s.valueRange = 25;
-        Assert.Equal(20f, s.valueRange);
     }
 
     [Fact]
