@@ -33,6 +33,11 @@ public abstract class SectionsTest : SceneTest
         foreach (string text in texts) { Host.Click(text); Frames(1); }
     }
 
+    protected static void Shows(GameObject[] groups, int state)
+    {
+        Assert.Equal(groups.Select((g, i) => i == state), groups.Select(g => g.activeSelf));
+    }
+
     protected static void At(GameObject go, float x) { go.transform.position = new Vector3(x, 0, 0); }
 }
 
@@ -157,24 +162,19 @@ public class SectionsStateSwitcherTests : SectionsTest
         Frames(1);
     }
 
-    void Shows(int state)
-    {
-        Assert.Equal(groups.Select((g, i) => i == state), groups.Select(g => g.activeSelf));
-    }
-
     [Fact]
     public void VGoesToTheNextStateAndShiftVToThePreviousWrappingAround()
     {
         Build(true);
-        Shows(0);
+        Shows(groups, 0);
         Press(KeyCode.V);
-        Shows(1);
+        Shows(groups, 1);
         Press(KeyCode.V, true);
-        Shows(0);
+        Shows(groups, 0);
         Press(KeyCode.V, true);
-        Shows(2);
+        Shows(groups, 2);
         Press(KeyCode.V);
-        Shows(0);
+        Shows(groups, 0);
     }
 
     [Fact]
@@ -182,10 +182,10 @@ public class SectionsStateSwitcherTests : SectionsTest
     {
         Build(false);
         Press(KeyCode.V);
-        Shows(0);
+        Shows(groups, 0);
         Assert.True(Drawn("Button", "A"));
         Click("A");
-        Shows(1);
+        Shows(groups, 1);
         Frames(1);
         Assert.True(Drawn("Button", "Second"));
     }
@@ -228,7 +228,7 @@ public class SectionsVersionSwitcherTests : SectionsTest
             Frames(1);
             Host.mouseButtons.Clear();
             Frames(1);
-            Assert.Equal(groups.Select((g, j) => j == i), groups.Select(g => g.activeSelf));
+            Shows(groups, i);
             Assert.Equal(i == 5, s1.activeSelf);
         }
     }
@@ -283,7 +283,6 @@ public class SectionsLodTests : SectionsTest
     public void HigherLodHidesTheLowerUntilDestroyedAndABadNameLogs()
     {
         GameObject low = Make("REGION_z1x2y3_LOD1");
-        Make("REGION_z1x2y3_LOD0");
         GameObject high = Make("REGION_z1x2y3_LOD2");
         var replace = high.AddComponent<ReplaceLowerLod>();
         Make("Tree").AddComponent<ReplaceLowerLod>();
