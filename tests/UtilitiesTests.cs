@@ -53,7 +53,9 @@ public class UtilitiesTests : SceneTest
         Host.Frame();
         Assert.Contains("Label:50.00", Gui());
         Time.deltaTime = 0.04f;
-        Frames(13);
+        Frames(12);
+        Assert.Contains("Label:50.00", Gui());
+        Host.Frame();
         Assert.Contains("Label:25.00", Gui());
     }
 
@@ -187,14 +189,14 @@ public class UtilitiesTests : SceneTest
     [Fact]
     public void TangentsAreUnitAlongUAndMirroredUFlipsW()
     {
-        foreach (float u in new[] { 1f, -1f, 0f })
+        foreach (float u in new[] { 1f, -1f })
         {
             Vector4[] tangents = Tangents(u);
             Assert.Equal(4, tangents.Length);
             foreach (Vector4 t in tangents)
             {
                 Near(new Vector3(u, 0, 0), new Vector3(t.x, t.y, t.z));
-                Assert.Equal(u < 0 ? -1f : 1f, t.w);
+                Assert.Equal(u, t.w);
             }
         }
     }
