@@ -5,22 +5,39 @@ using AnimationOrTween;
 using UnityEngine;
 using Xunit;
 
-public abstract class PickingTest : SceneTest
+public class PickingTests : SceneTest
 {
-    protected static readonly Vector3 Centre = new Vector3(512, 384, 0);
+    static readonly Vector3 Centre = new Vector3(512, 384);
     Transform ui;
 
-    protected static int L(string layer) { return LayerMask.NameToLayer(layer); }
+    class Rec : MouseClickListener
+    {
+        public readonly List<int> got = new List<int>();
+        public override void OnMouseClicked(int button) => got.Add(button);
+    }
 
-    protected static T Cam<T>() where T : Component
+    static int L(string layer) => LayerMask.NameToLayer(layer);
+
+    // At the origin looking along z; the mouse at the screen's centre.
+    static T Cam<T>() where T : Component
     {
         GameObject go = Make("Main");
         go.tag = "MainCamera";
         go.AddComponent<Camera>();
+        Host.mousePosition = Centre;
         return go.AddComponent<T>();
     }
 
-    protected static GameObject Part(string name, int layer, Transform parent)
+    static void Clicker() => Cam<HighlightingCamera>().highlightMaterial = new Material();
+
+    static HighlightObject Highlighter()
+    {
+        HighlightObject h = Cam<HighlightObject>();
+        h.HightLightMat = new Material();
+        return h;
+    }
+
+    static GameObject Part(string name, int layer, Transform parent)
     {
         GameObject go = Make(name, parent);
         go.layer = layer;
@@ -28,7 +45,7 @@ public abstract class PickingTest : SceneTest
         return go;
     }
 
-    protected static GameObject Box(string name, float z, int layer = 0, Transform parent = null)
+    static GameObject Box(string name, float z, int layer = 0, Transform parent = null)
     {
         GameObject go = Part(name, layer, parent);
         go.transform.position = new Vector3(0, 0, z);
@@ -36,30 +53,30 @@ public abstract class PickingTest : SceneTest
         return go;
     }
 
-    protected static Mesh M(GameObject go) { return go.GetComponent<MeshFilter>().mesh; }
-    protected static IEnumerable<Mesh> Drawn { get { return Host.drawnMeshes.Select(p => p.Key); } }
+    static Mesh M(GameObject go) => go.GetComponent<MeshFilter>().mesh;
+    static IEnumerable<Mesh> Drawn => Host.drawnMeshes.Select(p => p.Key);
 
-    protected static void Press(int button, bool down)
+    static void Press(int button, bool down)
     {
         if (down) Host.mouseButtons.Add(button); else Host.mouseButtons.Remove(button);
         Host.Frame();
     }
 
-    protected static void Click(int button) { Press(button, true); Press(button, false); }
+    static void Click(int button) { Press(button, true); Press(button, false); }
 
-    /// <summary>A UI collider under pixel (x, y) of an orthographic UI camera with UICamera.</summary>
-    protected GameObject Widget(float x, float y)
+    // A UI collider under pixel (x, y).
+    GameObject Widget(float x, float y)
     {
         if (ui == null)
         {
-            GameObject cam = Make("UI Camera");
-            cam.transform.position = new Vector3(0, -1000, 0);
-            cam.layer = L("UserInterface");
-            Camera c = cam.AddComponent<Camera>();
+            GameObject u = Make("UI Camera");
+            u.transform.position = new Vector3(0, -1000, 0);
+            u.layer = L("UserInterface");
+            Camera c = u.AddComponent<Camera>();
             c.orthographic = true;
             c.orthographicSize = 384;
-            cam.AddComponent<UICamera>();
-            ui = cam.transform;
+            u.AddComponent<UICamera>();
+            ui = u.transform;
         }
         GameObject w = Make("Widget", ui);
         w.layer = ui.gameObject.layer;
@@ -68,8 +85,8 @@ public abstract class PickingTest : SceneTest
         return w;
     }
 
-    /// <summary>The panel menu: buttons at (100|200|300, 700), four closed panels, a toggle.</summary>
-    protected OffGameObject Menu()
+    // Buttons at (100|200|300, 700), four closed panels.
+    OffGameObject Menu()
     {
         OffGameObject m = null;
         Scene(() =>
@@ -94,41 +111,24 @@ public abstract class PickingTest : SceneTest
         return t.gameObject;
     }
 
-    protected static TweenScale[] Panels(OffGameObject m)
-    {
-        return new[] { m.VerPanel, m.CamPanel, m.OptPanel, m.ColorpickerPanel }.Select(p => p.GetComponent<TweenScale>()).ToArray();
-    }
+    static TweenScale[] Panels(OffGameObject m) =>
+        new[] { m.VerPanel, m.CamPanel, m.OptPanel, m.ColorpickerPanel }.Select(p => p.GetComponent<TweenScale>()).ToArray();
 
-    /// <summary>Which panels are open once the tweens have run: "1000" is the version panel.</summary>
-    protected static string Open(OffGameObject m)
+    // "1000": only the version panel is open once the tweens have run.
+    static string Open(OffGameObject m)
     {
         Host.Frames(4);
         return string.Concat(Panels(m).Select(p => p.transform.localScale.x > 0.5f ? 1 : 0));
-    }
-}
-
-public class PickingClickTests : PickingTest
-{
-    class Rec : MouseClickListener
-    {
-        public readonly List<int> got = new List<int>();
-        public override void OnMouseClicked(int button) { got.Add(button); }
-    }
-
-    static void Highlighter()
-    {
-        Cam<HighlightingCamera>().highlightMaterial = new Material();
-        Host.mousePosition = Centre;
     }
 
     [Fact]
     public void HoveredInteractObjectIsDrawnAndSameButtonClickReachesItsListeners()
     {
-        Highlighter();
+        Clicker();
         GameObject door = Box("Door", 10, L("Interact"));
         GameObject frame = Part("Frame", 0, door.transform);
         Part("Glass", L("NoHighlight"), door.transform);
-        Rec rec = door.AddComponent<Rec>();
+        var rec = door.AddComponent<Rec>();
         Frames(1);
         Assert.Equal(new[] { M(door), M(frame) }, Drawn);
         Click(1);
@@ -142,18 +142,22 @@ public class PickingClickTests : PickingTest
     }
 
     [Fact]
-    public void OnlyInteractObjectsWithin100UnitsAreHoveredAndAReleaseOnAnotherDoesNotClick()
+    public void OnlyInteractObjectsWithin100UnitsAreHoveredAndAReleaseClicksOnlyWhatItsPressHit()
     {
-        Highlighter();
+        Clicker();
         Box("Wall", 5);
         GameObject a = Box("A", 10, L("Interact"));
         Rec ra = a.AddComponent<Rec>(), rb = Box("B", 20, L("Interact")).AddComponent<Rec>();
         Press(0, true);
         a.SetActive(false);
         Press(0, false);
+        Host.mousePosition = Vector3.zero;
+        Press(0, true);
+        Host.mousePosition = Centre;
+        a.SetActive(true);
+        Press(0, false);
         Assert.Empty(ra.got.Concat(rb.got));
         a.transform.position = new Vector3(0, 0, 101);
-        a.SetActive(true);
         rb.gameObject.SetActive(false);
         Frames(1);
         Assert.Empty(Drawn);
@@ -162,16 +166,13 @@ public class PickingClickTests : PickingTest
     [Fact]
     public void ExampleListenerLogsTheClickedObjectsName()
     {
-        Highlighter();
+        Clicker();
         Box("Lamp", 10, L("Interact")).AddComponent<ExampleMouseClickListener>();
         Click(0);
         Assert.Contains("Mouse Clicked on object Lamp", Log);
     }
-}
 
-public class PickingDoorTests : PickingTest
-{
-    /// <summary>A door at z 10 without RotationTarget; its "Door Hinge" starts at yaw 10.</summary>
+    // No RotationTarget; "Door Hinge" starts at yaw 10.
     static Transform Door<T>() where T : Component
     {
         Transform hinge = null;
@@ -188,32 +189,34 @@ public class PickingDoorTests : PickingTest
         return hinge;
     }
 
-    static void Yaw(Transform hinge, float yaw) { Assert.Equal(yaw, hinge.eulerAngles.y, 1); }
+    static void Yaw(Transform hinge, float yaw) => Assert.Equal(yaw, hinge.localEulerAngles.y, 1);
 
     [Fact]
     public void RightClickSwingsTheHingeOpenOverRotationTimeAndBackLeftClickDoesNothing()
     {
-        Cam<HighlightingCamera>().highlightMaterial = new Material();
-        Host.mousePosition = Centre;
-        Transform hinge = Door<OpenDoorOnClickListener>();
+        Clicker();
+        var hinge = Door<OpenDoorOnClickListener>();
         Click(1);
         Frames(4);
-        Assert.InRange(hinge.eulerAngles.y, 11f, 99f);
+        Assert.InRange(hinge.localEulerAngles.y, 11f, 99f);
         Frames(7);
         Yaw(hinge, 100);
         Click(0);
         Frames(10);
         Yaw(hinge, 100);
-        Click(1);
-        Frames(11);
-        Yaw(hinge, 10);
+        for (int i = 0; i < 2; i++)
+        {
+            Click(1);
+            Frames(11);
+            Yaw(hinge, 10 + 90 * i);
+        }
     }
 
     [Fact]
     public void ColliderEnteringTheTriggerOpensAndLeavingClosesTheDoor()
     {
-        Transform hinge = Door<OpenDoorOnColliderListener>();
-        Transform walker = Make("Walker").transform;
+        var hinge = Door<OpenDoorOnColliderListener>();
+        var walker = Make("Walker").transform;
         walker.gameObject.AddComponent<CharacterController>();
         walker.position = new Vector3(5, 0, 10);
         Frames(1);
@@ -224,22 +227,11 @@ public class PickingDoorTests : PickingTest
         Frames(12);
         Yaw(hinge, 10);
     }
-}
-
-public class PickingHighlightObjectTests : PickingTest
-{
-    HighlightObject Highlighter()
-    {
-        HighlightObject h = Cam<HighlightObject>();
-        h.HightLightMat = new Material();
-        Host.mousePosition = Centre;
-        return h;
-    }
 
     [Fact]
     public void HoveringATunnelSetsHitObjectInBothModesButNotOverTheUI()
     {
-        HighlightObject h = Highlighter();
+        var h = Highlighter();
         GameObject tunnel = Box("A_Tunnel", 10, L("Highlight"));
         Frames(1);
         Assert.Equal(tunnel, h.hitObject);
@@ -253,13 +245,31 @@ public class PickingHighlightObjectTests : PickingTest
     }
 
     [Fact]
+    public void SelectiveModeSeesOnlyTheHighlightLayerAndKeepsItsHoverOverOtherPartsFloorPartsAreNotDrawn()
+    {
+        var h = Highlighter();
+        GameObject t = Box("A_Tunnel", 20, L("Highlight"));
+        Part("Base", L("Floor"), t.transform);
+        Frames(1);
+        Assert.Equal(new[] { M(t) }, Drawn);
+        h.SelectiveHightlight = true;
+        Box("Wall", 10, L("Highlight"));
+        GameObject b = Box("B_Tunnel", 5);
+        Frames(1);
+        Assert.Equal(t, h.hitObject);
+        h.SelectiveHightlight = false;
+        b.SetActive(false);
+        Frames(1);
+        Assert.Null(h.hitObject);
+    }
+
+    [Fact]
     public void LeftClickSelectsAndOpensTheColourPanelClickOnNothingClosesItBothAreDrawn()
     {
-        OffGameObject menu = Menu();
-        HighlightObject h = Highlighter();
+        var menu = Menu();
+        var h = Highlighter();
         GameObject a = Box("A_Tunnel", 10), b = Box("B_Tunnel", 30);
-        Press(0, true);
-        Press(0, false);
+        Click(0);
         Assert.Equal(a, h.SelectedHighlight);
         Assert.Equal("0011", Open(menu));
         Assert.True(menu.GetComponent<UIToggle>().value);
@@ -272,25 +282,25 @@ public class PickingHighlightObjectTests : PickingTest
         Assert.Equal("0000", Open(menu));
         Assert.False(menu.GetComponent<UIToggle>().value);
     }
-}
 
-public class PickingColourTests : PickingTest
-{
     [Fact]
-    public void PickedTunnelGetsThePickersColourInTheSlotItsParentsTagChooses()
+    public void PickedTunnelGetsThePickersColourInTheSlotItsParentsTag()
     {
-        RaycastForColorPicker[] rays = { Cam<CamFly>().gameObject.AddComponent<RaycastForColorPicker>(), Cam<CamFly>().gameObject.AddComponent<RaycastForColorPicker>() };
-        UIColorPicker picker = Make("Picker").AddComponent<UIColorPicker>();
+        var rays = new[] { Cam<CamFly>(), Cam<CamFly>() }.Select(c => c.gameObject.AddComponent<RaycastForColorPicker>()).ToArray();
+        var picker = Make("Picker").AddComponent<UIColorPicker>();
         picker.onChange = picker.gameObject.AddComponent<AttachtoCameras>().OnVal;
         Assert.All(rays, r => Assert.Equal(picker.gameObject, r.colorpick));
         GameObject part = Box("Part_Tunnel", 10, 0, Make("Section").transform);
-        MeshRenderer mr = part.AddComponent<MeshRenderer>();
+        var mr = part.AddComponent<MeshRenderer>();
         mr.sharedMaterials = Enumerable.Range(0, 4).Select(i => new Material()).ToArray();
-        Func<Color, int> slot = c => Array.FindIndex(mr.sharedMaterials, m => m.color == c);
-        Func<float, int> paint = r => { Color c = new Color(r, 0, 0); picker.value = c; return slot(c); };
-
+        Func<float, int> paint = r =>
+        {
+            Color c = new Color(r, 0, 0);
+            picker.value = c;
+            return Array.FindIndex(mr.sharedMaterials, m => m.color == c);
+        };
+        Frames(1);
         Assert.Equal(-1, paint(0.1f));
-        Host.mousePosition = Centre;
         Press(0, true);
         string[] tags = { "V7", "V9", "V10", "Untagged" };
         Assert.Equal(new[] { 1, 3, 3, 0 }, tags.Select((t, i) => { part.transform.parent.tag = t; return paint(0.2f + 0.1f * i); }));
@@ -300,21 +310,18 @@ public class PickingColourTests : PickingTest
         part.layer = L("Floor");
         Assert.Equal(-1, paint(0.8f));
     }
-}
 
-public class PickingMenuTests : PickingTest
-{
     void Tap(float x)
     {
-        Host.mousePosition = new Vector3(x, 700, 0);
+        Host.mousePosition = new Vector3(x, 700);
         Click(0);
     }
 
     [Fact]
-    public void EachButtonTogglesItsPanelClosesTheOthersAndClearsTheToggle()
+    public void EachMenuButtonTogglesItsPanelClosesTheOthersAndClearsTheToggle()
     {
-        OffGameObject m = Menu();
-        UIToggle toggle = m.GetComponent<UIToggle>();
+        var m = Menu();
+        var toggle = m.GetComponent<UIToggle>();
         toggle.value = true;
         m.ColorpickerPanel.GetComponent<TweenScale>().PlayForward();
         Tap(100);
@@ -328,26 +335,22 @@ public class PickingMenuTests : PickingTest
         Assert.Equal("0000", Open(m));
     }
 
-    static void OpenAll(OffGameObject m)
-    {
-        Array.ForEach(Panels(m), p => p.PlayForward());
-        Open(m);
-    }
-
     [Fact]
-    public void ColourPanelOpensTwoPanelsCloseAllFourAndOffObjDeactivates()
+    public void ColourPanelOpensTwoPanelsOffCloseAllFourOffObjDeactivates()
     {
-        OffGameObject m = Menu();
-        UIToggle toggle = m.GetComponent<UIToggle>();
-        OpenAll(m);
+        var m = Menu();
+        var toggle = m.GetComponent<UIToggle>();
+        Action openAll = () => { Array.ForEach(Panels(m), p => p.PlayForward()); Open(m); };
         m.OnColorPanel();
         Assert.Equal("0011", Open(m));
         Assert.True(toggle.value);
-        OpenAll(m);
+        openAll();
         m.OffColorPanel();
         Assert.Equal("0000", Open(m));
         Assert.False(toggle.value);
-        toggle.value = true;
+        openAll();
+        m.OnColorPanel();
+        Assert.Equal("0011", Open(m));
         m.SetToggleFalse();
         Assert.False(toggle.value);
         m.OffObj();
