@@ -85,7 +85,8 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward() { Play(Direction.Forward); }
     public void PlayReverse() { Play(Direction.Reverse); }
-    public void Toggle() { Play(direction == Direction.Forward ? Direction.Reverse : Direction.Forward); }
+    /// <summary>Closes a tween that has run forwards, and opens one that is at its start or going back.</summary>
+    public void Toggle() { Play(tweenFactor > 0f && direction == Direction.Forward ? Direction.Reverse : Direction.Forward); }
 
     void Play(Direction dir)
     {
