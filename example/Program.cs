@@ -16,7 +16,8 @@ public static class ExampleScene
         return go;
     }
 
-    static T Cam<T>(string label, Transform parent, Vector3 position) where T : CameraScript
+    /// <summary>A camera object as the example's cameras are built.</summary>
+    public static T Cam<T>(string label, Transform parent, Vector3 position) where T : CameraScript
     {
         GameObject go = Make(label, parent, position);
         go.tag = "MainCamera";

@@ -5,19 +5,9 @@ using A = CameraScript.Axis;
 
 public abstract class CamerasTest : SceneTest
 {
-    protected static T Cam<T>(string label, Transform parent = null, bool body = false) where T : CameraScript
+    protected static T Cam<T>(string label, Transform parent = null) where T : CameraScript
     {
-        GameObject go = Make(label, parent);
-        go.tag = "MainCamera";
-        go.AddComponent<Camera>();
-        if (body || typeof(T) == typeof(CamWalk)) go.AddComponent<CharacterController>().gameObject.AddComponent<CharacterMotor>();
-        T cam = go.AddComponent<T>();
-        cam.Label = label;
-        go.AddComponent<KeyboardInputController>();
-        var mouse = go.AddComponent<MouseInputController>();
-        mouse.LeftButtonControlType = MouseInputController.ControlType.ROTATION;
-        mouse.RightButtonControlType = MouseInputController.ControlType.MOVEMENT;
-        return cam;
+        return ExampleScene.Cam<T>(label, parent, Vector3.zero);
     }
 
     protected static void Step(string line, int frames = 1) { ExampleScene.ApplyInput(line); Frames(frames); }
@@ -183,7 +173,8 @@ public class CamerasFlyTests : CamerasTest
     [Fact]
     public void MoveYRotateZoomAndCollisionUsesController()
     {
-        CamFly fly = Cam<CamFly>("f", null, true);
+        CamFly fly = null;
+        Scene(() => (fly = Cam<CamFly>("f")).gameObject.AddComponent<CharacterController>());
         fly.Collision = true;
         CamFly bare = Cam<CamFly>("b");
         bare.Collision = true;
