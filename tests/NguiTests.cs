@@ -254,7 +254,7 @@ public class NguiWidgetTests : NguiTest
     }
 
     [Fact]
-    public void SliderRangeMapsMinMaxToZeroOneBothWays()
+    public void SliderRangeMapsMinMaxToZeroOneBothWaysAndClamps()
     {
         var s = Make("Slider").AddComponent<UISliderRange>();
         s.min = 10;
@@ -263,6 +263,10 @@ public class NguiWidgetTests : NguiTest
         Assert.Equal(0.25f, s.value);
         s.value = 0.5f;
         Assert.Equal(15f, s.valueRange);
+        s.valueRange = 25f;
+        Assert.Equal(20f, s.valueRange);
+        s.valueRange = 5f;
+        Assert.Equal(0f, s.value);
     }
 
     [Fact]
