@@ -20,15 +20,11 @@ namespace UnityEngine
     {
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
-        public const float Rad2Deg = (float)(180.0 / Math.PI);
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float InverseLerp(float a, float b, float v) { return a == b ? 0f : Clamp01((v - a) / (b - a)); }
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Abs(float v) { return Math.Abs(v); }
-        public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
     }
 
     public struct Vector2
@@ -189,13 +185,6 @@ namespace UnityEngine
                 m33 = 1
             };
         }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                               m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                               m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
     }
 
     public struct Color
@@ -223,7 +212,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public float xMax { get { return x + width; } }
-        public float yMax { get { return y + height; } }
         public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
     }
 
@@ -243,14 +231,12 @@ namespace UnityEngine
             normal = inNormal.normalized;
             distance = -Vector3.Dot(normal, inPoint);
         }
-        public float GetDistanceToPoint(Vector3 p) { return Vector3.Dot(normal, p) + distance; }
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
     }
 
     public struct RaycastHit

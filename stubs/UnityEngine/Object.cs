@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
-            Host.Refresh(transform.SelfAndDescendants().SelectMany(t => t.gameObject.components));
+            Host.Refresh(transform.SelfAndDescendantComponents());
         }
 
         public Camera camera { get { return GetComponent<Camera>(); } }
