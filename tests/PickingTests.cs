@@ -7,7 +7,7 @@ using Xunit;
 
 public class PickingTests : SceneTest
 {
-    static readonly Vector3 Centre = new Vector3(512, 384);
+    static readonly Vector3 Centre = new Vector3(512, 384, 0);
     Transform ui;
 
     class Rec : MouseClickListener
@@ -313,7 +313,7 @@ public class PickingTests : SceneTest
 
     void Tap(float x)
     {
-        Host.mousePosition = new Vector3(x, 700);
+        Host.mousePosition = new Vector3(x, 700, 0);
         Click(0);
     }
 
