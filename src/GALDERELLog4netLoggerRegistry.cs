@@ -64,9 +64,9 @@ public class GALDERELLog4netLoggerRegistry : MonoBehaviour
 
 	private GALDERELLogWrap GetLogger(Type type) {
 		GALDERELLogWrap log;
-		// Before configuration, every call stores a new empty wrapper and queues the type again.
+		// Before configuration, a type's first call stores an empty wrapper and queues the type.
 		// TryGetValue below then finds that wrapper.
-		if (!initialized) {
+		if (!initialized && !logInstance.ContainsKey(type)) {
 			logInstance[type] = new galnoLix.logger.GALDERELLogWrap();
 			log = logInstance[type];
 			RegisterClass(type);

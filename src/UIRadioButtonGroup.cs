@@ -202,6 +202,8 @@ public class UIRadioButtonGroup : MonoBehaviour {
 
     private void AttachEventHandlers() {
         for (var i = 0; i < buttons.Count; i++) {
+            // Taken off first, so a button wired by AddButton is not wired twice.
+            UIEventListener.Get(buttons[i].gameObject).onClick -= OnButtonClicked;
             UIEventListener.Get(buttons[i].gameObject).onClick += OnButtonClicked;
         }
     }

@@ -97,17 +97,22 @@ public class NguiRadioGroupTests : NguiTest
     UIRadioButtonGroup Group(string name, float y, bool pivotLeft, bool inactiveAllowed)
     {
         var g = Make(name).AddComponent<UIRadioButtonGroup>();
-        g.AutoLayout = true;
         g.PivotLeft = pivotLeft;
         g.inactiveAllowed = inactiveAllowed;
-        for (int i = 0; i < 3; i++) Button(Widget(name + i, 0, y, g.transform));
+        for (int i = 0; i < 3; i++)
+        {
+            UITwoStateButton b = Button(Widget(name + i, 0, y, inactiveAllowed ? null : g.transform));
+            if (inactiveAllowed) g.AddButton(b);
+        }
+        g.AutoLayout = true;
         for (int i = 0; i < 3; i++) Make("Spacer", g.transform);
         g.OnButtonActivated += i => events.Add(name + "+" + i);
         g.OnButtonDeactivated += i => events.Add(name + "-" + i);
         return g;
     }
 
-    /// <summary>Left lays out from 0 and may be empty if asked; right ends at 0, one row above.</summary>
+    /// <summary>Left lays out from 0 and, if asked, may be empty and gets its buttons through AddButton;
+    /// right ends at 0, one row above.</summary>
     void Build(bool leftInactiveAllowed)
     {
         Scene(() =>

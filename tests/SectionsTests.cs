@@ -74,9 +74,13 @@ public class SectionsStreamingTests : SectionsTest
         Host.RegisterLevel("Hall", () =>
         {
             GameObject root = Make("Hall_root");
-            Make("Sub_bbox", Make("childScenes", root.transform).transform).AddComponent<LoadScript>();
+            GameObject sub = Make("Sub_bbox", Make("childScenes", root.transform).transform);
+            sub.AddComponent<LoadScript>();
+            Box(sub, 0.5f);
+            At(sub, 1.5f);
             wall = Tagged("B", "Wall", root.transform);
         });
+        Host.RegisterLevel("Sub", () => Make("Sub_root"));
         Host.RegisterLevel("Void", () => Make("Stuff"));
         Scene(() =>
         {
@@ -84,14 +88,22 @@ public class SectionsStreamingTests : SectionsTest
             switcher.stateTags = new[] { "A", "B" };
             switcher.enableHotkey = true;
             GameObject box = Make(section + "_bbox");
-            box.AddComponent<BoxCollider>().isTrigger = true;
+            Box(box, 4);
             box.AddComponent<LoadScript>();
             player = Make("Player");
-            player.AddComponent<BoxCollider>();
+            player.AddComponent<CharacterController>();
             other = Make("Other");
-            other.AddComponent<BoxCollider>();
+            other.AddComponent<CharacterController>();
             At(other, 5);
         });
+    }
+
+    /// <summary>A trigger box as wide along x as given.</summary>
+    static void Box(GameObject go, float width)
+    {
+        var box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(width, 1, 1);
     }
 
     [Fact]
@@ -102,6 +114,14 @@ public class SectionsStreamingTests : SectionsTest
         Assert.False(Has("Hall_root"));
         Frames(1);
         Assert.True(Has("Hall_root"));
+        Frames(2);
+        Assert.False(Has("Sub_root"));
+        At(player, 1.5f);
+        Frames(2);
+        Assert.True(Has("Sub_root"));
+        At(player, 0);
+        Frames(2);
+        Assert.False(Has("Sub_root"));
         Assert.False(wall.activeSelf);
         Press(KeyCode.V);
         Assert.True(wall.activeSelf);

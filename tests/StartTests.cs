@@ -40,12 +40,15 @@ public class LoggingTests : SceneTest
         GameObject go = Make("Logging");
         go.SetActive(false);
         var registry = go.AddComponent<GALDERELLog4netLoggerRegistry>();
-        var early = registry.GetLogger(Make("Fps").AddComponent<FpsScript>());
+        var fps = Make("Fps").AddComponent<FpsScript>();
+        var early = registry.GetLogger(fps);
+        Assert.Same(early, registry.GetLogger(fps));
         Assert.True(early.IsDisabled());
 
         go.SetActive(true);
-        Assert.False(early.IsDisabled());
-        Assert.Contains("INFO  FpsScript - logger started for FpsScript", Log);
+        early.Info("early");
+        Assert.Contains("INFO  FpsScript - early", Log);
+        Assert.Single(Log.Split('\n'), l => l.StartsWith("INFO  FpsScript - logger started for FpsScript"));
 
         GALDERELLogWrap wrap = GALDERELLog4netLoggerRegistry.FindAndGetLoggerFor(Make("Debug").AddComponent<DebugWindow>());
         wrap.Warn("hello");

@@ -98,14 +98,15 @@ namespace UnityEngine
         }
 
         /// <summary>Sends OnTriggerEnter when a trigger's box first overlaps another collider's box,
-        /// and OnTriggerExit when they part, to the scripts on both objects.</summary>
+        /// and OnTriggerExit when they part, to the scripts on both objects. One of the pair must
+        /// be a character controller or have a rigidbody.</summary>
         internal static void UpdateTriggers(HashSet<Tuple<Collider, Collider>> touching)
         {
             List<Collider> all = Colliders().ToList();
             var now = new HashSet<Tuple<Collider, Collider>>();
             foreach (Collider a in all)
                 foreach (Collider b in all)
-                    if (a.id < b.id && (a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(a, b))
+                    if (a.id < b.id && (a.isTrigger || b.isTrigger) && (Moves(a) || Moves(b)) && a.gameObject != b.gameObject && Overlap(a, b))
                         now.Add(Tuple.Create(a, b));
             foreach (var pair in now.Where(p => !touching.Contains(p)).ToList())
             {
@@ -121,6 +122,8 @@ namespace UnityEngine
             touching.Clear();
             touching.UnionWith(now);
         }
+
+        static bool Moves(Collider c) { return c is CharacterController || c.GetComponent<Rigidbody>() != null; }
 
         static bool Overlap(Collider a, Collider b)
         {
