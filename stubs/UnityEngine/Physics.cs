@@ -103,10 +103,11 @@ namespace UnityEngine
         internal static void UpdateTriggers(HashSet<Tuple<Collider, Collider>> touching)
         {
             List<Collider> all = Colliders().ToList();
+            var moving = new HashSet<Collider>(all.Where(c => c is CharacterController || c.GetComponent<Rigidbody>() != null));
             var now = new HashSet<Tuple<Collider, Collider>>();
             foreach (Collider a in all)
                 foreach (Collider b in all)
-                    if (a.id < b.id && (a.isTrigger || b.isTrigger) && (Moves(a) || Moves(b)) && a.gameObject != b.gameObject && Overlap(a, b))
+                    if (a.id < b.id && (a.isTrigger || b.isTrigger) && (moving.Contains(a) || moving.Contains(b)) && a.gameObject != b.gameObject && Overlap(a, b))
                         now.Add(Tuple.Create(a, b));
             foreach (var pair in now.Where(p => !touching.Contains(p)).ToList())
             {
@@ -122,8 +123,6 @@ namespace UnityEngine
             touching.Clear();
             touching.UnionWith(now);
         }
-
-        static bool Moves(Collider c) { return c is CharacterController || c.GetComponent<Rigidbody>() != null; }
 
         static bool Overlap(Collider a, Collider b)
         {
