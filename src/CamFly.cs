@@ -74,8 +74,8 @@ public class CamFly : CameraScript {
 		float y = GetAnalogAxis(Axis.MOVE_Y);
 		float z = GetAnalogAxis(Axis.MOVE_Z);
 		
-		// Both shift keys give ten times speed; HotkeyAccelerate is not read here.
-		bool accelerating = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
+		// HotkeyAccelerate or the right shift key gives ten times speed.
+		bool accelerating = Input.GetKey(HotkeyAccelerate) || Input.GetKey(KeyCode.RightShift);
 		
 		// With factor 0.001 and FactorAccelerationLocal 50, a full axis moves 0.05 units per
 		// frame, 0.5 with shift. The step does not scale with frame time.

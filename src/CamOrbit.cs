@@ -89,10 +89,14 @@ public class CamOrbit : CameraScript {
         CamTarget = Target.transform;
     }
     /// <summary>
-    /// Reset camera's target to default target 
+    /// Reset camera's target to default target; a generated "OrbitCamTarget" is destroyed.
     /// </summary>
     public void ResetTarget()
     {
+        if (CamTarget != null && CamTarget != defaultCamTarget && CamTarget.name.Contains("OrbitCamTarget"))
+        {
+            Destroy(CamTarget.gameObject);
+        }
         CamTarget = defaultCamTarget;
     }
 
@@ -152,12 +156,14 @@ public class CamOrbit : CameraScript {
     }
 
     /// <summary>
-    /// Subtracted, so positive ZOOM input shortens the distance to the target.
+    /// Subtracted, so positive ZOOM input shortens the distance to the target, within MinZoom and
+    /// MaxZoom.
     /// </summary>
     private void UpdateZoom()
     {
         //set target zoom
         TargetZoom -= GetAnalogAxis(Axis.ZOOM) * SpeedZoom * Time.deltaTime;
+        TargetZoom = Mathf.Clamp(TargetZoom, MinZoom, MaxZoom);
         //set actual zoom with damping effect
         Zoom = Mathf.Lerp(Zoom, TargetZoom, Time.deltaTime * DampingZoom);
     }

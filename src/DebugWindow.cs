@@ -48,7 +48,7 @@ public class DebugWindow : MonoBehaviour
             return;
         }
         // Height fits one 20 pixel row per label plus a 10 pixel margin, e.g. 3 labels give 70.
-        GUI.Box(new Rect(WindowPosition.x, WindowPosition.y, WindowPosition.xMax, 10 + (labels.Count * 20)),
+        GUI.Box(new Rect(WindowPosition.x, WindowPosition.y, WindowPosition.width, 10 + (labels.Count * 20)),
             string.Empty);
         for (var i = 0; i < labels.Count; i++)
         {

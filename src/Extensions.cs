@@ -28,20 +28,21 @@ public static class Extensions
 	/// <typeparam name="T">The 1st type parameter.</typeparam>
 	public static T[] GetComponentsInChildrenAtLevel<T>(this GameObject go, int childLevel, bool includeInactive = false) where T: Component
 	{
-		// Level 0 is direct children. Each pass goes one generation deeper, so level 2 gives
-		// great-grandchildren. Zero or negative levels both give direct children.
-		List<T> components = go.GetComponentsInDirectChildren<T>(includeInactive).ToList();
+		// Level 0 is direct children. Each pass goes one generation deeper through every child
+		// object, so level 2 gives great-grandchildren. Zero or negative levels both give direct
+		// children.
+		List<Transform> components = go.GetComponentsInDirectChildren<Transform>(includeInactive).ToList();
 		for (int i=0; i<childLevel; i++)
 		{
-			List<T> childs = new List<T>();
+			List<Transform> childs = new List<Transform>();
 			components.ForEach((item) => {
-				childs.AddRange(item.gameObject.GetComponentsInDirectChildren<T>(includeInactive));
+				childs.AddRange(item.gameObject.GetComponentsInDirectChildren<Transform>(includeInactive));
 			});
 				
 			components = childs;
 		}
 		
-		return components.ToArray();
+		return components.SelectMany((item) => item.GetComponents<T>()).ToArray();
 	}
 	
 	/// <summary>
@@ -57,7 +58,7 @@ public static class Extensions
 	{
 		List<T> components = new List<T>();
 		if (includeSelf)
-			components.Add(go.GetComponent<T>());
+			components.AddRange(go.GetComponents<T>());
 			
 		// Collects levels 0 through childLevel, each recomputed from go. For example, childLevel 1
 		// gives children plus grandchildren.

@@ -126,7 +126,7 @@ public class HighlightObject : MonoBehaviour {
             // Child meshes on the "Floor" layer are not highlighted.
             if (mf.transform.gameObject.layer != LayerMask.NameToLayer("Floor"))
             {
-                Graphics.DrawMeshNow(mf.mesh, Matrix4x4.TRS(mf.transform.position, mf.transform.rotation, mf.transform.lossyScale));
+                Graphics.DrawMeshNow(mf.sharedMesh, Matrix4x4.TRS(mf.transform.position, mf.transform.rotation, mf.transform.lossyScale));
             }
         }
     }

@@ -105,7 +105,7 @@ public class HighlightingCamera : MonoBehaviour
             // Children on the "NoHighlight" layer are left out of the overlay.
             if (mf.transform.gameObject.layer != LayerMask.NameToLayer("NoHighlight"))
             {
-                Graphics.DrawMeshNow(mf.mesh, Matrix4x4.TRS(mf.transform.position, mf.transform.rotation, mf.transform.lossyScale));
+                Graphics.DrawMeshNow(mf.sharedMesh, Matrix4x4.TRS(mf.transform.position, mf.transform.rotation, mf.transform.lossyScale));
             }
         }
     }

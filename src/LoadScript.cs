@@ -75,9 +75,8 @@ public class LoadScript : MonoBehaviour {
 			Debug.LogError("Scene loaded but sceneRoot not found: " + sceneName);
 		}
 
-		// If the root was not found this line throws, so the child list and the switcher
-		// notification are skipped.
-		var childRoot = rootNode.transform.Find("childScenes");
+		// Without a root there are no child sections; the switcher is still notified.
+		var childRoot = rootNode != null ? rootNode.transform.Find("childScenes") : null;
 		if (childRoot != null) {
 			foreach(Transform child in childRoot){
 				var cScript = child.gameObject.GetComponent<LoadScript>();
@@ -135,6 +134,8 @@ public class LoadScript : MonoBehaviour {
 	
 	private void destroySceneRoot(){
 		Destroy(rootNode);
+		// The child sections lived under the root and go with it.
+		children.Clear();
 		// Destroying the root alone leaves its assets in memory; unloading unused assets and
 		// collecting frees them.
 		Resources.UnloadUnusedAssets();

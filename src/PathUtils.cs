@@ -305,11 +305,10 @@ public class PathUtils
 		string[] hostAndPort = new string[2];
 		string[] split = url.Split(new char[] { '/' });
 		string tmp = url;
-		// Any single "/" makes this true, so an input like "host/x" with only two parts throws at
-		// split[2].
+		// After "scheme://" the host is the third part; without a scheme, as in "host/x", the first.
 		if (split.Length > 1)
 		{
-			tmp = split[2];
+			tmp = split.Length > 2 && split[1] == string.Empty ? split[2] : split[0];
 		}
 			
 		string[] tmpArray = tmp.Split(new char[] { ':' });

@@ -24,7 +24,7 @@ public class RaycastForColorPicker : MonoBehaviour
 
             if (Physics.Raycast(ray, out hit, 10000))
             {
-                Debug.DrawRay(ray.origin, hit.point);
+                Debug.DrawRay(ray.origin, hit.point - ray.origin);
 
                 // Only objects whose name contains "_Tunnel" can be picked; a miss keeps the
                 // previous pick.

@@ -81,6 +81,13 @@ public class StateSwitcherTagged : MonoBehaviour {
 	private void Awake(){
 		// Set in Awake so loaders calling GetInstance in their own Start find it.
 		instance = this;
+		
+		// Must exist before any NewSceneLoaded call, which indexes into it; a state without
+		// objects yet has an empty list.
+		objects = new List<GameObject>[stateTags.Length];
+		for(int i = 0; i < objects.Length; i++){
+			objects[i] = new List<GameObject>();
+		}
 	}
 	
 	// Use this for initialization
@@ -89,9 +96,6 @@ public class StateSwitcherTagged : MonoBehaviour {
 		if(stateLabels == null || stateLabels.Length == 0){
 			stateLabels = new string[stateTags.Length];
 		}
-		
-		// Must exist before any NewSceneLoaded call, which indexes into it.
-		objects = new List<GameObject>[stateTags.Length];
 		
 		// if root node defined, use it instead of the whole scene
 		if(RootNode != null){

@@ -10,10 +10,15 @@ public class UIHeaderBar : MonoBehaviour {
 
     private void OnEnable()
     {
-        // Handlers are added on every enable and never removed, so each re-enable adds another
-        // handler.
+        // Added on every enable and taken off in OnDisable, so each button has one handler.
         UIEventListener.Get(helpButton.gameObject).onClick += OnHelpButtonPressed;
         UIEventListener.Get(exitButton.gameObject).onClick += OnExitButtonPressed;
+    }
+
+    private void OnDisable()
+    {
+        UIEventListener.Get(helpButton.gameObject).onClick -= OnHelpButtonPressed;
+        UIEventListener.Get(exitButton.gameObject).onClick -= OnExitButtonPressed;
     }
 
     private void OnHelpButtonPressed(GameObject sender)

@@ -55,11 +55,15 @@ public class UIRadioButtonGroup : MonoBehaviour {
     private IEnumerator Waitfor()
     {
         yield return new WaitForSeconds(0.5f);
-        // Children at indices 3, 4 and 5 are destroyed; Destroy finishes at frame end, so the scan
-        // below still finds them.
-        Destroy(this.transform.GetChild(3).transform.gameObject);
-        Destroy(this.transform.GetChild(4).transform.gameObject);
-        Destroy(this.transform.GetChild(5).transform.gameObject);
+        // Children at indices 3, 4 and 5 are destroyed when the group has them; Destroy finishes
+        // at frame end, so the scan below waits one frame and no longer finds them.
+        if (this.transform.childCount > 5)
+        {
+            Destroy(this.transform.GetChild(3).transform.gameObject);
+            Destroy(this.transform.GetChild(4).transform.gameObject);
+            Destroy(this.transform.GetChild(5).transform.gameObject);
+        }
+        yield return null;
         // The inspector list is replaced by every UITwoStateButton found under this object.
         buttons = new List<UITwoStateButton>();
         buttons.AddRange(GetComponentsInChildren<UITwoStateButton>());
@@ -214,9 +218,11 @@ public class UIRadioButtonGroup : MonoBehaviour {
             DeactivateButton(i, false);
         }
 
-        activeButtonIndex = 0;
+        // A selection made before setup, such as the current camera's button, is kept.
+        if (activeButtonIndex < 0 || activeButtonIndex >= buttons.Count)
+            activeButtonIndex = 0;
 
-        ActivateButton(0, false);
+        ActivateButton(activeButtonIndex, false);
     }
 
     private void DeactivateAllButtons() {

@@ -240,6 +240,8 @@ public class CamerasOrbitTests : CamerasTest
         Assert.Equal(8f, Vector3.Distance(V(6, 0, 0), orbit.transform.position), 3);
         orbit.OnActivateCamera();
         Assert.Same(t, orbit.CamTarget);
+        Step("KeypadPlus", 5);
+        Assert.Equal(5f, Vector3.Distance(t.position, orbit.transform.position), 3);
     }
 }
 

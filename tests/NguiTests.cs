@@ -78,14 +78,18 @@ public class NguiCameraSelectorTests : NguiTest
     public void ClickSwitchesTheCameraAndAHotkeyMovesTheSelection()
     {
         ExampleScene.Load();
+        Host.keys.Add(KeyCode.Alpha3);
+        Host.Frame();
+        Host.keys.Clear();
         Frames(30);
+        Assert.Equal(new[] { "fly_off", "orbit_off", "walk_on" }, Shown);
         Click(0, -300);
         Assert.Equal("Orbit", CameraController.Instance.GetCurrentCam().Label);
         Assert.Equal(new[] { "fly_off", "orbit_hover", "walk_off" }, Shown);
-        Host.keys.Add(KeyCode.Alpha3);
+        Host.keys.Add(KeyCode.Alpha1);
         Host.Frame();
-        Assert.Equal("Walk", CameraController.Instance.GetCurrentCam().Label);
-        Assert.Equal(new[] { "fly_off", "orbit_off", "walk_on" }, Shown);
+        Assert.Equal("Fly", CameraController.Instance.GetCurrentCam().Label);
+        Assert.Equal(new[] { "fly_on", "orbit_off", "walk_off" }, Shown);
     }
 }
 
@@ -105,14 +109,15 @@ public class NguiRadioGroupTests : NguiTest
             if (inactiveAllowed) g.AddButton(b);
         }
         g.AutoLayout = true;
-        for (int i = 0; i < 3; i++) Make("Spacer", g.transform);
+        // Waitfor drops children 3 to 5: L's are buttons that must not stay listed; R has none.
+        if (name == "L") for (int i = 0; i < 3; i++) Button(Make("Spacer", g.transform));
         g.OnButtonActivated += i => events.Add(name + "+" + i);
         g.OnButtonDeactivated += i => events.Add(name + "-" + i);
         return g;
     }
 
     /// <summary>Left lays out from 0 and, if asked, may be empty and gets its buttons through AddButton;
-    /// right ends at 0, one row above.</summary>
+    /// right ends at 0, one row above, and has only its three buttons.</summary>
     void Build(bool leftInactiveAllowed)
     {
         Scene(() =>

@@ -133,6 +133,13 @@ public class SectionsStreamingTests : SectionsTest
         Press(KeyCode.V);
         Assert.False(Has("Hall_root"));
         Assert.True(wall.activeSelf);
+
+        At(player, 0);
+        Frames(2);
+        Assert.True(Has("Hall_root"));
+        At(player, 5);
+        Frames(1);
+        Assert.Equal(2, Log.Split("Trying to unload inactive scene Sub").Length - 1);
     }
 
     [Fact]
@@ -168,15 +175,16 @@ public class SectionsStateSwitcherTests : SectionsTest
 {
     GameObject[] groups;
 
-    void Build(bool hotkey)
+    void Build(bool hotkey, bool root = true, bool earlyLoader = false)
     {
         Scene(() =>
         {
+            if (earlyLoader) Make("Loader").AddComponent<SectionsEarlyLoader>();
             var switcher = Make("Switcher").AddComponent<StateSwitcherTagged>();
             switcher.stateTags = new[] { "A", "B", "C" };
             switcher.stateLabels = new[] { "", "Second", "" };
             switcher.enableHotkey = hotkey;
-            switcher.RootNode = switcher.gameObject;
+            if (root) switcher.RootNode = switcher.gameObject;
             groups = switcher.stateTags.Select(t => Tagged(t)).ToArray();
         });
         Frames(1);
@@ -209,6 +217,25 @@ public class SectionsStateSwitcherTests : SectionsTest
         Frames(1);
         Assert.True(Drawn("Button", "Second"));
     }
+
+    [Fact]
+    public void WithoutRootNodeTheHotkeyRunsAndALoaderCallingFromItsStartRegisters()
+    {
+        Build(true, false);
+        Press(KeyCode.V);
+        Assert.DoesNotContain("Exception", Log);
+        Host.Reset();
+        Build(true, false, true);
+        Shows(groups, 0);
+        Press(KeyCode.V);
+        Shows(groups, 1);
+    }
+}
+
+/// <summary>A loader that reports its objects from its own Start, before the switcher's.</summary>
+public class SectionsEarlyLoader : MonoBehaviour
+{
+    void Start() { StateSwitcherTagged.GetInstance().NewSceneLoaded(gameObject); }
 }
 
 public class SectionsVersionSwitcherTests : SectionsTest

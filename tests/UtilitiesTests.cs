@@ -137,6 +137,7 @@ public class UtilitiesTests : SceneTest
         Assert.Equal(new[] { "proxy.lan", "8080" }, PathUtils.GetHostAndPortFromUrl("http://proxy.lan:8080/x"));
         Assert.Equal(new[] { "proxy.lan", "80" }, PathUtils.GetHostAndPortFromUrl("http://proxy.lan/x"));
         Assert.Equal(new[] { "proxy.lan", "3128" }, PathUtils.GetHostAndPortFromUrl("proxy.lan:3128"));
+        Assert.Equal(new[] { "proxy.lan", "3128" }, PathUtils.GetHostAndPortFromUrl("proxy.lan:3128/x"));
     }
 
     [Fact]
@@ -159,13 +160,15 @@ public class UtilitiesTests : SceneTest
     public void HierarchyHelpersPickChildrenByLevelAndRegionKeysParse()
     {
         GameObject root = Make("root"), c1 = Make("c1", root.transform), c2 = Make("c2", root.transform);
-        Make("gg1", Make("g1", c1.transform).transform);
+        GameObject gg1 = Make("gg1", Make("g1", c1.transform).transform);
         System.Func<Transform[], string> names = ts => string.Join(",", ts.Select(t => t.name));
         Assert.Equal("c1,c2", names(root.GetComponentsInDirectChildren<Transform>()));
         Assert.Equal("g1", names(root.GetComponentsInChildrenAtLevel<Transform>(1)));
         Assert.Equal("gg1", names(root.GetComponentsInChildrenAtLevel<Transform>(2)));
         Assert.Equal("root,c1,c2,g1", names(root.GetComponentsInChildrenUpToLevel<Transform>(1)));
         Assert.Equal("c1,c2,g1,gg1", names(root.GetComponentsInChildrenUpToLevel<Transform>(2, false, false)));
+        c1.AddComponent<BoxCollider>(); c1.AddComponent<BoxCollider>(); gg1.AddComponent<BoxCollider>();
+        Assert.Equal("c1,c1,gg1", names(root.GetComponentsInChildrenUpToLevel<BoxCollider>(2).Select(b => b.transform).ToArray()));
         c2.SetActive(false);
         Assert.Equal("c1", names(root.GetComponentsInDirectChildren<Transform>()));
         Assert.Equal("c1,c2", names(root.GetComponentsInDirectChildren<Transform>(true)));

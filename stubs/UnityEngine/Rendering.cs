@@ -96,6 +96,8 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
+        // The stand-in makes no per-filter copy, so mesh and sharedMesh are the same asset.
+        public Mesh sharedMesh { get { return mesh; } }
     }
 
     public class Mesh : Object
