@@ -38,11 +38,8 @@ public class StateSwitcherTagged : MonoBehaviour {
 		// find objects and add to lists
 
 		for(int i = 0; i < stateTags.Length; i++){
-			// Lists persist across loads, so objects from several loaded sections accumulate per
-			// tag.
-			if(objects[i] == null){
-				objects[i] = new List<GameObject>();
-			}
+			// The lists, made in Awake, persist across loads, so objects from several loaded
+			// sections accumulate per tag.
 			// Searches the whole scene for active tagged objects, not just rootNode; Contains
 			// keeps repeats out.
 			GameObject[] results = GameObject.FindGameObjectsWithTag(stateTags[i]);
