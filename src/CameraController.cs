@@ -66,7 +66,7 @@ public class CameraController : MonoBehaviour
     }
 
     
-    IEnumerator WaitASecondForIntializeCam()
+    IEnumerator WaitThenInitializeCams()
     {
         // The half-second wait is needed because cameras capture their start pose in Start and
         // setting them inactive sooner would skip it.
@@ -90,7 +90,7 @@ public class CameraController : MonoBehaviour
 
     public virtual void Start()
     {
-        StartCoroutine(WaitASecondForIntializeCam());
+        StartCoroutine(WaitThenInitializeCams());
     }
 
 
