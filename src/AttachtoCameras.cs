@@ -10,7 +10,7 @@ public class AttachtoCameras : MonoBehaviour
     public UIColorPicker thisColorPicker;
     
 
-    private List<RaycastForColorPicker> r = new List<RaycastForColorPicker>();
+    private List<RaycastForColorPicker> raycasters = new List<RaycastForColorPicker>();
     void Awake()
     {
         thisColorPicker = GetComponent<UIColorPicker>();
@@ -22,13 +22,13 @@ public class AttachtoCameras : MonoBehaviour
             // throws here.
             RaycastForColorPicker raycast = c.gameObject.GetComponent<RaycastForColorPicker>();
             raycast.colorpick = this.transform.gameObject;
-            r.Add(raycast);
+            raycasters.Add(raycast);
         }
     }
 
     public void OnVal()
     {
-        foreach (RaycastForColorPicker thisRay in r)
+        foreach (RaycastForColorPicker thisRay in raycasters)
         {
 
             Debug.Log("OnVal");
