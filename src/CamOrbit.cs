@@ -104,7 +104,7 @@ public class CamOrbit : CameraScript {
     {
         if (CamTarget)
         {
-            //aetting the target angles
+            //setting the target angles
             TargetYaw += GetAnalogAxis(Axis.ROTATE_YAW) * SpeedYawRotation * Time.deltaTime;
             // Subtracted because a positive Euler X pitches the view down, so positive input tilts
             // it up.

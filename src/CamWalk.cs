@@ -136,14 +136,14 @@ internal class CamWalk : CameraScript
             gameObject.GetComponent<CharacterMotor>().enabled = false;
 
             // move o avatar para a altitude a do terreno
-            Hashtable A = new Hashtable();
+            Hashtable tweenArgs = new Hashtable();
 
-            A.Add("easetype", "easeInOutCubic");
-            A.Add("position", hitPoint);
-            A.Add("time", 1f);
-            A.Add("oncomplete", "reenableMotor");
+            tweenArgs.Add("easetype", "easeInOutCubic");
+            tweenArgs.Add("position", hitPoint);
+            tweenArgs.Add("time", 1f);
+            tweenArgs.Add("oncomplete", "reenableMotor");
 
-            iTween.MoveTo(gameObject, A);
+            iTween.MoveTo(gameObject, tweenArgs);
         }
     }
 
