@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class KeyboardInputController : MonoBehaviour {
 
-    private CameraScript camera;
+    private CameraScript cameraScript;
 
     private float lastHorizontal;
     private float lastVertical;
@@ -21,7 +21,7 @@ public class KeyboardInputController : MonoBehaviour {
 
         // GetComponent returns null when no CameraScript is attached, and Update then throws as
         // soon as a value is sent.
-        camera = GetComponent<CameraScript>();
+        cameraScript = GetComponent<CameraScript>();
     }
 
     // Use this for initialization
@@ -59,12 +59,12 @@ public class KeyboardInputController : MonoBehaviour {
             //was still zooming last frame
             if (lastScroll != 0f)
             {
-                camera.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
+                cameraScript.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
             }
         }
         else
         {
-            camera.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
+            cameraScript.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
         }
 
         lastScroll = scroll;
@@ -80,12 +80,12 @@ public class KeyboardInputController : MonoBehaviour {
             //was panning last frame
             if (lastHorizontal != 0f)
             {
-                camera.SetAnalogAxis(CameraScript.Axis.MOVE_X, horizontalMovement);
+                cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_X, horizontalMovement);
             }
         }
         else
         {
-            camera.SetAnalogAxis(CameraScript.Axis.MOVE_X, horizontalMovement);
+            cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_X, horizontalMovement);
         }
 
         lastHorizontal = horizontalMovement;
@@ -97,12 +97,12 @@ public class KeyboardInputController : MonoBehaviour {
             //was panning last frame
             if (lastVertical != 0f)
             {
-                camera.SetAnalogAxis(CameraScript.Axis.MOVE_Z, verticalMovement);
+                cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_Z, verticalMovement);
             }
         }
         else
         {
-            camera.SetAnalogAxis(CameraScript.Axis.MOVE_Z, verticalMovement);
+            cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_Z, verticalMovement);
         }
 
         lastVertical = verticalMovement;
@@ -125,12 +125,12 @@ public class KeyboardInputController : MonoBehaviour {
 			//was panning last frame
 			if (lastOrthogonal != 0f)
 			{
-				camera.SetAnalogAxis(CameraScript.Axis.MOVE_Y, orthogonalMovement);
+				cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_Y, orthogonalMovement);
 			}
 		}
 		else
 		{
-			camera.SetAnalogAxis(CameraScript.Axis.MOVE_Y, orthogonalMovement);
+			cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_Y, orthogonalMovement);
 		}
 		
 		lastOrthogonal = orthogonalMovement;

@@ -12,12 +12,12 @@ public class MouseInputController : MonoBehaviour {
     public ControlType NoButtonControlType;
     public bool Inverted;
 
-    private CameraScript camera;
+    private CameraScript cameraScript;
     private float lastScroll;
 
     private void Awake()
     {
-        camera = GetComponent<CameraScript>();
+        cameraScript = GetComponent<CameraScript>();
     }
 	
 	// Update is called once per frame
@@ -45,12 +45,12 @@ public class MouseInputController : MonoBehaviour {
             //was still zooming last frame
             if (lastScroll != 0f)
             {
-                camera.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
+                cameraScript.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
             }
         }
         else
         {
-            camera.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
+            cameraScript.SetAnalogAxis(CameraScript.Axis.ZOOM, scroll);
         }
 
         lastScroll = scroll;
@@ -99,14 +99,14 @@ public class MouseInputController : MonoBehaviour {
 
     private void SetRotation(float mouseX, float mouseY)
     {
-        camera.SetAnalogAxis(CameraScript.Axis.ROTATE_YAW, mouseX);
-        camera.SetAnalogAxis(CameraScript.Axis.ROTATE_PITCH, mouseY);
+        cameraScript.SetAnalogAxis(CameraScript.Axis.ROTATE_YAW, mouseX);
+        cameraScript.SetAnalogAxis(CameraScript.Axis.ROTATE_PITCH, mouseY);
     }
 
     private void SetMovement(float mouseX, float mouseY)
     {
-        camera.SetAnalogAxis(CameraScript.Axis.MOVE_X, mouseX);
-        camera.SetAnalogAxis(CameraScript.Axis.MOVE_Z, mouseY);
+        cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_X, mouseX);
+        cameraScript.SetAnalogAxis(CameraScript.Axis.MOVE_Z, mouseY);
     }
 
     /// <summary>
