@@ -8,7 +8,7 @@ public class HighlightingCamera : MonoBehaviour
 {
 
     public Material highlightMaterial;
-    private GameObject hightlightObject;
+    private GameObject highlightObject;
     private GameObject clickedObject;
     private string lastHit = string.Empty;
     private int mouseButton = -1;
@@ -33,33 +33,33 @@ public class HighlightingCamera : MonoBehaviour
         {
 
             lastHit = hit.transform.name;
-            hightlightObject = hit.transform.gameObject;
+            highlightObject = hit.transform.gameObject;
         }
         else
         {
             lastHit = string.Empty;
-            hightlightObject = null;
+            highlightObject = null;
 
         }
 
         // Press and release must fall on the same object with the same button for a click to fire,
         // tracked by clickedObject and mouseButton.
-        if (Input.GetMouseButtonDown(0) && hightlightObject != null)
+        if (Input.GetMouseButtonDown(0) && highlightObject != null)
         {
-            clickedObject = hightlightObject;
+            clickedObject = highlightObject;
             mouseButton = 0;
 
         }
 
-        if (Input.GetMouseButtonDown(1) && hightlightObject != null)
+        if (Input.GetMouseButtonDown(1) && highlightObject != null)
         {
-            clickedObject = hightlightObject;
+            clickedObject = highlightObject;
             mouseButton = 1;
         }
 
         if (Input.GetMouseButtonUp(0))
         {
-            if (hightlightObject != null && mouseButton == 0)
+            if (highlightObject != null && mouseButton == 0)
             {
                 triggerMouseClick(0);
             }
@@ -71,7 +71,7 @@ public class HighlightingCamera : MonoBehaviour
         }
         if (Input.GetMouseButtonUp(1))
         {
-            if (hightlightObject != null && mouseButton == 1)
+            if (highlightObject != null && mouseButton == 1)
             {
                 triggerMouseClick(1);
             }
@@ -84,9 +84,9 @@ public class HighlightingCamera : MonoBehaviour
 
     void OnPostRender()
     {
-        if (hightlightObject == null)
+        if (highlightObject == null)
             return;
-        renderHighlightedMaterial(highlightMaterial, hightlightObject);
+        renderHighlightedMaterial(highlightMaterial, highlightObject);
     }
 
     /// <summary>
@@ -114,13 +114,13 @@ public class HighlightingCamera : MonoBehaviour
     private void triggerMouseClick(int button)
     {
         if (clickedObject != null
-            && hightlightObject != null
-            && clickedObject == hightlightObject)
+            && highlightObject != null
+            && clickedObject == highlightObject)
         {
 
             // Only listeners on the hit object itself are notified, not those on parents or
             // children.
-            MouseClickListener[] listeners = hightlightObject.GetComponents<MouseClickListener>();
+            MouseClickListener[] listeners = highlightObject.GetComponents<MouseClickListener>();
             foreach (MouseClickListener listener in listeners)
             {
                 listener.OnMouseClicked(button) ;
