@@ -25,12 +25,12 @@ public class OffGameObject : MonoBehaviour
 
         // Handlers are added in Start, so the buttons must be assigned before then; a null button
         // makes UIEventListener.Get fail.
-        UIEventListener.Get(VersionButton).onClick += VerButtonMehtod;
-        UIEventListener.Get(CameraButton).onClick += CamButtonMehtod;
-        UIEventListener.Get(OptionButton).onClick += OptButtonMehtod;
+        UIEventListener.Get(VersionButton).onClick += VerButtonMethod;
+        UIEventListener.Get(CameraButton).onClick += CamButtonMethod;
+        UIEventListener.Get(OptionButton).onClick += OptButtonMethod;
     }
 
-    void VerButtonMehtod(GameObject Sender)
+    void VerButtonMethod(GameObject Sender)
     {
 
         // The pressed panel toggles while the other three close, so at most one of these panels
@@ -43,7 +43,7 @@ public class OffGameObject : MonoBehaviour
         // Clears this object's toggle whenever another panel is chosen.
         ThisSprite.GetComponent<UIToggle>().Set(false);
     }
-    void CamButtonMehtod(GameObject Sender)
+    void CamButtonMethod(GameObject Sender)
     {
 
         VerPanel.GetComponent<TweenScale>().PlayReverse();
@@ -52,7 +52,7 @@ public class OffGameObject : MonoBehaviour
         ColorpickerPanel.GetComponent<TweenScale>().PlayReverse();
         ThisSprite.GetComponent<UIToggle>().Set(false);
     }
-    void OptButtonMehtod(GameObject Sender)
+    void OptButtonMethod(GameObject Sender)
     {
 
         VerPanel.GetComponent<TweenScale>().PlayReverse();
