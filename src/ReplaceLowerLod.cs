@@ -16,14 +16,14 @@ public class ReplaceLowerLod : MonoBehaviour {
 	
 	public void Start() {
 		// extract name from current object
-		var loweName = GetLowerLodName();
+		var lowerName = GetLowerLodName();
 
 		// The lower model must already be in the scene when this starts, because only a name
 		// lookup is done.
-		lowerVersion = FindLowerVersion(loweName);
+		lowerVersion = FindLowerVersion(lowerName);
 		
 		if (lowerVersion == null) {
-			Debug.LogError("Lower LOD object for " + gameObject.name + " not found: " + loweName);
+			Debug.LogError("Lower LOD object for " + gameObject.name + " not found: " + lowerName);
 			return;
 		}
 
