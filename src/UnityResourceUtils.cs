@@ -16,11 +16,11 @@ public class UnityResourceUtils {
 	/// The argument is a Resources path without an extension. The method returns null if no
 	/// TextAsset exists there, otherwise the path of a temp file holding its raw bytes.
 	/// </summary>
-	public static String WriteRessourceToTmpFile(String splineFqName){
+	public static String WriteRessourceToTmpFile(String resourceName){
         var log = WOIlog4netManager.GetLogger(typeof(UnityResourceUtils));
-        TextAsset cfgXmlText = Resources.Load(splineFqName) as TextAsset;
+        TextAsset cfgXmlText = Resources.Load(resourceName) as TextAsset;
 		if (cfgXmlText==null) {
-			log.Warn("can't find / load ressource named "+splineFqName+"(.txt|.html|.htm|.xml|.bytes|.json|.csv|.yaml|.fnt)");
+			log.Warn("can't find / load ressource named "+resourceName+"(.txt|.html|.htm|.xml|.bytes|.json|.csv|.yaml|.fnt)");
 			return null;
 		}
 		
