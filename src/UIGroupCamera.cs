@@ -92,12 +92,12 @@ public class UIGroupCamera : MonoBehaviour
 
     private void CreateCameraButton(CameraScript camera)
     {
-        UICameraButton uiCamera = camera.GetComponent<UICameraButton>();
-        if (uiCamera == null) {
+        UICameraButton cameraButton = camera.GetComponent<UICameraButton>();
+        if (cameraButton == null) {
             Debug.LogError("No UICameraButton attached on camera " + camera.Label);
             return;
         }
-        GameObject buttonObj = UIFactory.Instance.CreateTwoStateButton(uiCamera, radioButtonGroup.transform);
+        GameObject buttonObj = UIFactory.Instance.CreateTwoStateButton(cameraButton, radioButtonGroup.transform);
         radioButtonGroup.AddButton(buttonObj.GetComponent<UITwoStateButton>());
         camLabelList.Add(camera.Label);
 
