@@ -280,8 +280,8 @@ public class PathUtils
 	/// <param name="url">file url which could be just the filename itself.</param>
 	public static bool IsAssetBundleFile(string url)
 	{
-		List<string> imgExt = new List<String>(AssetBundleFileExtensions);
-		return imgExt.Contains(Path.GetExtension(url));
+		List<string> bundleExt = new List<String>(AssetBundleFileExtensions);
+		return bundleExt.Contains(Path.GetExtension(url));
 	}
 
 	/// <summary>
@@ -291,8 +291,8 @@ public class PathUtils
 	/// <param name="url">URL.</param>
 	public static bool IsTextFile(string url)
 	{
-		List<string> imgExt = new List<String>(TextFileExtensions);
-		return imgExt.Contains(Path.GetExtension(url));
+		List<string> textExt = new List<String>(TextFileExtensions);
+		return textExt.Contains(Path.GetExtension(url));
 	}
 
 	/// <summary>
