@@ -67,12 +67,11 @@ public class GALDERELLog4netLoggerRegistry : MonoBehaviour
 		// Before configuration, a type's first call stores an empty wrapper and queues the type.
 		// TryGetValue below then finds that wrapper.
 		if (!initialized && !logInstance.ContainsKey(type)) {
-			logInstance[type] = new galnoLix.logger.GALDERELLogWrap();
-			log = logInstance[type];
+			logInstance[type] = new GALDERELLogWrap();
 			RegisterClass(type);
 		}
 		if (!logInstance.TryGetValue(type, out log)) {
-			logInstance[type] = new galnoLix.logger.GALDERELLogWrap(StartupLoggerFor(type));
+			logInstance[type] = new GALDERELLogWrap(StartupLoggerFor(type));
 			log = logInstance[type];	
 		}
 		return log;
