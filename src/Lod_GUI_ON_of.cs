@@ -8,7 +8,7 @@ public class Lod_GUI_ON_of : MonoBehaviour
     /// Read only by With_out_region_naming and never assigned here, so that method needs it set
     /// elsewhere.
     /// </summary>
-    GameObject[] selctedObject;
+    GameObject[] selectedObjects;
     bool AllObjects = false;
 
     /// <summary>
@@ -19,8 +19,9 @@ public class Lod_GUI_ON_of : MonoBehaviour
     bool L9 = true;
 
     /// <summary>
-    /// V1..V11 map to name tags V0..V10, shifted by one.
+    /// One toggle per version tag, V0..V10, in the children's names.
     /// </summary>
+    bool V0 = true;
     bool V1 = true;
     bool V2 = true;
     bool V3 = true;
@@ -31,20 +32,19 @@ public class Lod_GUI_ON_of : MonoBehaviour
     bool V8 = true;
     bool V9 = true;
     bool V10 = true;
-    bool V11 = true;
 
 
     /// <summary>
     /// Used only by With_out_region_naming and not shown in the window, so they stay true.
     /// </summary>
+    bool V0_WORN = true;
     bool V1_WORN = true;
     bool V2_WORN = true;
-    bool V3_WORN = true;
 
     void OnGUI()
     {
 
-        if (YES)
+        if (showWindow)
         {
             // Fixed window id 0; another GUI.Window with id 0 would collide.
             GUI.Window(0, new Rect(10, 250, 340, 460), DoMyWindow, "Position");
@@ -63,9 +63,9 @@ public class Lod_GUI_ON_of : MonoBehaviour
         GUILayout.EndHorizontal();
 
         GUILayout.BeginHorizontal("box");
-        V1 = GUILayout.Toggle(V1, "Version 0");
-        V2 = GUILayout.Toggle(V2, "Version 1");
-        V3 = GUILayout.Toggle(V3, "Version 2");
+        V0 = GUILayout.Toggle(V0, "Version 0");
+        V1 = GUILayout.Toggle(V1, "Version 1");
+        V2 = GUILayout.Toggle(V2, "Version 2");
 
 
         GUILayout.EndHorizontal();
@@ -77,17 +77,17 @@ public class Lod_GUI_ON_of : MonoBehaviour
         GUILayout.EndHorizontal();
 
         GUILayout.BeginHorizontal("box");
-        V4 = GUILayout.Toggle(V4, "Version 3");
-        V5 = GUILayout.Toggle(V5, "Version 4");
-        V6 = GUILayout.Toggle(V6, "Version 5");
-        V7 = GUILayout.Toggle(V7, "Version 6");
+        V3 = GUILayout.Toggle(V3, "Version 3");
+        V4 = GUILayout.Toggle(V4, "Version 4");
+        V5 = GUILayout.Toggle(V5, "Version 5");
+        V6 = GUILayout.Toggle(V6, "Version 6");
         GUILayout.EndHorizontal();
 
         GUILayout.BeginHorizontal("box");
-        V8 = GUILayout.Toggle(V8, "Version 7");
-        V9 = GUILayout.Toggle(V9, "Version 8");
-        V10 = GUILayout.Toggle(V10, "Version 9");
-        V11 = GUILayout.Toggle(V11, "Version 10");
+        V7 = GUILayout.Toggle(V7, "Version 7");
+        V8 = GUILayout.Toggle(V8, "Version 8");
+        V9 = GUILayout.Toggle(V9, "Version 9");
+        V10 = GUILayout.Toggle(V10, "Version 10");
         GUILayout.EndHorizontal();
 
         GUILayout.BeginHorizontal("box");
@@ -96,7 +96,7 @@ public class Lod_GUI_ON_of : MonoBehaviour
         if (GUILayout.Button(" DO Operation", GUILayout.Width(300)))
         {
 
-            All_OBJEcts();
+            ApplyToAllObjects();
         }
 
         GUILayout.EndHorizontal();
@@ -106,7 +106,7 @@ public class Lod_GUI_ON_of : MonoBehaviour
         if (GUILayout.Button(" Check all", GUILayout.Width(300)))
         {
 
-            Check_ALL();
+            CheckAll();
         }
 
         GUILayout.EndHorizontal();
@@ -115,27 +115,27 @@ public class Lod_GUI_ON_of : MonoBehaviour
 
         if (GUILayout.Button(" UNCheck all", GUILayout.Width(300)))
         {
-            UNCheck_ALL();
+            UncheckAll();
         }
 
         GUILayout.EndHorizontal();
     }
 
-    void All_OBJEcts()
+    void ApplyToAllObjects()
     {
 
         // Finds only active objects, so anything turned off earlier cannot be turned back on by
         // this pass.
-        GameObject[] go1 = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+        GameObject[] sceneObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
 
-        foreach (GameObject P in go1)
+        foreach (GameObject obj in sceneObjects)
         {
             
             // Arguments are passed as they stand to Extensions; its depth and inactive-object
             // meaning is not shown here.
-            Transform[] go = Extensions.GetComponentsInChildrenUpToLevel<Transform>(P,0,true, false);
+            Transform[] lods = Extensions.GetComponentsInChildrenUpToLevel<Transform>(obj,0,true, false);
 
-            foreach (Transform lod in go)
+            foreach (Transform lod in lods)
             {
                 // Substring match: "LOD7" also matches e.g. "LOD70".
                 if (lod.name.Contains("LOD7"))
@@ -144,56 +144,56 @@ public class Lod_GUI_ON_of : MonoBehaviour
                     // children's own states underneath.
                     lod.gameObject.SetActive(L7);
 
-                    Transform[] worn = Extensions.GetComponentsInChildrenUpToLevel<Transform>(lod.gameObject, 0, true, false);
+                    Transform[] versions = Extensions.GetComponentsInChildrenUpToLevel<Transform>(lod.gameObject, 0, true, false);
 
-                    foreach (Transform worn1 in worn)
+                    foreach (Transform version in versions)
                     {
                         // Checks are separate ifs and substring-based, so a name with "V10" also
                         // matches "V1" and the later check decides; order matters.
-                        if (worn1.name.Contains("V0"))
+                        if (version.name.Contains("V0"))
                         {
-                            worn1.gameObject.SetActive(V1);
+                            version.gameObject.SetActive(V0);
                         }
-                        if (worn1.name.Contains("V1"))
+                        if (version.name.Contains("V1"))
                         {
-                            worn1.gameObject.SetActive(V2);
+                            version.gameObject.SetActive(V1);
                         }
-                        if (worn1.name.Contains("V2"))
+                        if (version.name.Contains("V2"))
                         {
-                            worn1.gameObject.SetActive(V3);
+                            version.gameObject.SetActive(V2);
                         }
-                        if (worn1.name.Contains("V3"))
+                        if (version.name.Contains("V3"))
                         {
-                            worn1.gameObject.SetActive(V4);
+                            version.gameObject.SetActive(V3);
                         }
-                        if (worn1.name.Contains("V4"))
+                        if (version.name.Contains("V4"))
                         {
-                            worn1.gameObject.SetActive(V5);
+                            version.gameObject.SetActive(V4);
                         }
-                        if (worn1.name.Contains("V5"))
+                        if (version.name.Contains("V5"))
                         {
-                            worn1.gameObject.SetActive(V6);
+                            version.gameObject.SetActive(V5);
                         }
-                        if (worn1.name.Contains("V6"))
+                        if (version.name.Contains("V6"))
                         {
-                            worn1.gameObject.SetActive(V7);
+                            version.gameObject.SetActive(V6);
                         }
-                        if (worn1.name.Contains("V7"))
+                        if (version.name.Contains("V7"))
                         {
-                            worn1.gameObject.SetActive(V8);
+                            version.gameObject.SetActive(V7);
                         }
-                        if (worn1.name.Contains("V8"))
+                        if (version.name.Contains("V8"))
                         {
-                            worn1.gameObject.SetActive(V9);
+                            version.gameObject.SetActive(V8);
                         }
-                        if (worn1.name.Contains("V9"))
+                        if (version.name.Contains("V9"))
                         {
-                            worn1.gameObject.SetActive(V10);
+                            version.gameObject.SetActive(V9);
                         }
-                        // Must stay last so "V10" names end with V11's value, not V2's.
-                        if (worn1.name.Contains("V10"))
+                        // Must stay last so "V10" names end with V10's value, not V1's.
+                        if (version.name.Contains("V10"))
                         {
-                            worn1.gameObject.SetActive(V11);
+                            version.gameObject.SetActive(V10);
                         }
                     }
                 }
@@ -205,53 +205,53 @@ public class Lod_GUI_ON_of : MonoBehaviour
                 {
                     lod.gameObject.SetActive(L8);
 
-                    Transform[] worn = Extensions.GetComponentsInChildrenUpToLevel<Transform>(lod.gameObject, 0, true, false);
+                    Transform[] versions = Extensions.GetComponentsInChildrenUpToLevel<Transform>(lod.gameObject, 0, true, false);
 
-                    foreach (Transform worn1 in worn)
+                    foreach (Transform version in versions)
                     {
-                        if (worn1.name.Contains("V0"))
+                        if (version.name.Contains("V0"))
                         {
-                            worn1.gameObject.SetActive(V1);
+                            version.gameObject.SetActive(V0);
                         }
-                        if (worn1.name.Contains("V1"))
+                        if (version.name.Contains("V1"))
                         {
-                            worn1.gameObject.SetActive(V2);
+                            version.gameObject.SetActive(V1);
                         }
-                        if (worn1.name.Contains("V2"))
+                        if (version.name.Contains("V2"))
                         {
-                            worn1.gameObject.SetActive(V3);
+                            version.gameObject.SetActive(V2);
                         }
-                        if (worn1.name.Contains("V3"))
+                        if (version.name.Contains("V3"))
                         {
-                            worn1.gameObject.SetActive(V4);
+                            version.gameObject.SetActive(V3);
                         }
-                        if (worn1.name.Contains("V4"))
+                        if (version.name.Contains("V4"))
                         {
-                            worn1.gameObject.SetActive(V5);
+                            version.gameObject.SetActive(V4);
                         }
-                        if (worn1.name.Contains("V5"))
+                        if (version.name.Contains("V5"))
                         {
-                            worn1.gameObject.SetActive(V6);
+                            version.gameObject.SetActive(V5);
                         }
-                        if (worn1.name.Contains("V6"))
+                        if (version.name.Contains("V6"))
                         {
-                            worn1.gameObject.SetActive(V7);
+                            version.gameObject.SetActive(V6);
                         }
-                        if (worn1.name.Contains("V7"))
+                        if (version.name.Contains("V7"))
                         {
-                            worn1.gameObject.SetActive(V8);
+                            version.gameObject.SetActive(V7);
                         }
-                        if (worn1.name.Contains("V8"))
+                        if (version.name.Contains("V8"))
                         {
-                            worn1.gameObject.SetActive(V9);
+                            version.gameObject.SetActive(V8);
                         }
-                        if (worn1.name.Contains("V9"))
+                        if (version.name.Contains("V9"))
                         {
-                            worn1.gameObject.SetActive(V10);
+                            version.gameObject.SetActive(V9);
                         }
-                        if (worn1.name.Contains("V10"))
+                        if (version.name.Contains("V10"))
                         {
-                            worn1.gameObject.SetActive(V11);
+                            version.gameObject.SetActive(V10);
                         }
                     }
                 }
@@ -261,53 +261,53 @@ public class Lod_GUI_ON_of : MonoBehaviour
                 {
                     lod.gameObject.SetActive(L9);
 
-                    Transform[] worn = Extensions.GetComponentsInChildrenUpToLevel<Transform>(lod.gameObject, 0, true, false);
+                    Transform[] versions = Extensions.GetComponentsInChildrenUpToLevel<Transform>(lod.gameObject, 0, true, false);
 
-                    foreach (Transform worn1 in worn)
+                    foreach (Transform version in versions)
                     {
-                        if (worn1.name.Contains("V0"))
+                        if (version.name.Contains("V0"))
                         {
-                            worn1.gameObject.SetActive(V1);
+                            version.gameObject.SetActive(V0);
                         }
-                        if (worn1.name.Contains("V1"))
+                        if (version.name.Contains("V1"))
                         {
-                            worn1.gameObject.SetActive(V2);
+                            version.gameObject.SetActive(V1);
                         }
-                        if (worn1.name.Contains("V2"))
+                        if (version.name.Contains("V2"))
                         {
-                            worn1.gameObject.SetActive(V3);
+                            version.gameObject.SetActive(V2);
                         }
-                        if (worn1.name.Contains("V3"))
+                        if (version.name.Contains("V3"))
                         {
-                            worn1.gameObject.SetActive(V4);
+                            version.gameObject.SetActive(V3);
                         }
-                        if (worn1.name.Contains("V4"))
+                        if (version.name.Contains("V4"))
                         {
-                            worn1.gameObject.SetActive(V5);
+                            version.gameObject.SetActive(V4);
                         }
-                        if (worn1.name.Contains("V5"))
+                        if (version.name.Contains("V5"))
                         {
-                            worn1.gameObject.SetActive(V6);
+                            version.gameObject.SetActive(V5);
                         }
-                        if (worn1.name.Contains("V6"))
+                        if (version.name.Contains("V6"))
                         {
-                            worn1.gameObject.SetActive(V7);
+                            version.gameObject.SetActive(V6);
                         }
-                        if (worn1.name.Contains("V7"))
+                        if (version.name.Contains("V7"))
                         {
-                            worn1.gameObject.SetActive(V8);
+                            version.gameObject.SetActive(V7);
                         }
-                        if (worn1.name.Contains("V8"))
+                        if (version.name.Contains("V8"))
                         {
-                            worn1.gameObject.SetActive(V9);
+                            version.gameObject.SetActive(V8);
                         }
-                        if (worn1.name.Contains("V9"))
+                        if (version.name.Contains("V9"))
                         {
-                            worn1.gameObject.SetActive(V10);
+                            version.gameObject.SetActive(V9);
                         }
-                        if (worn1.name.Contains("V10"))
+                        if (version.name.Contains("V10"))
                         {
-                            worn1.gameObject.SetActive(V11);
+                            version.gameObject.SetActive(V10);
                         }
                     }
                 }
@@ -319,26 +319,26 @@ public class Lod_GUI_ON_of : MonoBehaviour
     void With_out_region_naming()
     {
 
-        // Throws if selctedObject is still null.
-        foreach (GameObject go in selctedObject)
+        // Throws if selectedObjects is still null.
+        foreach (GameObject go in selectedObjects)
         {
-            Transform[] Context = Extensions.GetComponentsInChildrenUpToLevel<Transform>(go, 0, true, false);
+            Transform[] versions = Extensions.GetComponentsInChildrenUpToLevel<Transform>(go, 0, true, false);
 
-            foreach (Transform t in Context)
+            foreach (Transform t in versions)
             {
                 // Handles only V0..V2, with the same substring overlap: "V10" also matches "V1"
                 // and "V0".
                 if (t.name.Contains("V0"))
                 {
-                    t.gameObject.SetActive(V1_WORN);
+                    t.gameObject.SetActive(V0_WORN);
                 }
                 if (t.name.Contains("V1"))
                 {
-                    t.gameObject.SetActive(V2_WORN);
+                    t.gameObject.SetActive(V1_WORN);
                 }
                 if (t.name.Contains("V2"))
                 {
-                    t.gameObject.SetActive(V3_WORN);
+                    t.gameObject.SetActive(V2_WORN);
                 }
             }
 
@@ -353,7 +353,7 @@ public class Lod_GUI_ON_of : MonoBehaviour
     /// <summary>
     /// Window visibility; the x key flips it.
     /// </summary>
-    private bool YES=true;
+    private bool showWindow=true;
     // Update is called once per frame
     void Update()
     {
@@ -361,19 +361,20 @@ public class Lod_GUI_ON_of : MonoBehaviour
         // GetKeyDown fires once per press, so holding x does not flicker.
         if (Input.GetKeyDown("x"))
         {
-            YES = !YES;
+            showWindow = !showWindow;
         }
     }
 
 
-    void Check_ALL()
+    void CheckAll()
     {
         // Only flags change; press Do Operation to apply them.
         L7=true;
         L8=true;
         L9=true;
 
-        V1=true;
+        V0=true;
+        V1=true; 
         V2=true; 
         V3=true; 
         V4=true; 
@@ -383,19 +384,19 @@ public class Lod_GUI_ON_of : MonoBehaviour
         V8=true; 
         V9=true; 
         V10=true; 
-        V11=true; 
 
 
     
     }
 
-    void UNCheck_ALL()
+    void UncheckAll()
     {
         // Only flags change; applying afterwards hides all LODs.
         L7 = false;
         L8 = false;
         L9 = false;
 
+        V0 = false;
         V1 = false;
         V2 = false;
         V3 = false;
@@ -406,7 +407,6 @@ public class Lod_GUI_ON_of : MonoBehaviour
         V8 = false;
         V9 = false;
         V10 = false;
-        V11 = false;
         
     }
 
