@@ -83,8 +83,8 @@ public static class ExampleScene
             return b;
         });
 
-        // The camera selector sits at the bottom of the screen. Waitfor destroys the group's
-        // children 3 to 5, so six plain children come before the camera buttons.
+        // The camera selector sits at the bottom of the screen. SetUpButtonsAfterDelay destroys the
+        // group's children 3 to 5, so six plain children come before the camera buttons.
         var selector = Make("Camera Selector", uiCam.transform, new Vector3(-40, -300, 10)).AddComponent<UIGroupCamera>();
         var group = Make("Buttons", selector.transform, Vector3.zero).AddComponent<UIRadioButtonGroup>();
         group.AutoLayout = true;

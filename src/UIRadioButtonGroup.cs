@@ -45,14 +45,14 @@ public class UIRadioButtonGroup : MonoBehaviour {
 
     void Start()
     {
-        StartCoroutine(Waitfor());
+        StartCoroutine(SetUpButtonsAfterDelay());
     }
 
     /// <summary>
     /// Runs after a half-second delay, so buttons are collected and wired only once that time has
     /// passed.
     /// </summary>
-    private IEnumerator Waitfor()
+    private IEnumerator SetUpButtonsAfterDelay()
     {
         yield return new WaitForSeconds(0.5f);
         // Children at indices 3, 4 and 5 are destroyed when the group has them; Destroy finishes

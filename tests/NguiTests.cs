@@ -109,7 +109,8 @@ public class NguiRadioGroupTests : NguiTest
             if (inactiveAllowed) g.AddButton(b);
         }
         g.AutoLayout = true;
-        // Waitfor drops children 3 to 5: L's are buttons that must not stay listed; R has none.
+        // SetUpButtonsAfterDelay drops children 3 to 5: L's are buttons that must not stay listed;
+        // R has none.
         if (name == "L") for (int i = 0; i < 3; i++) Button(Make("Spacer", g.transform));
         g.OnButtonActivated += i => events.Add(name + "+" + i);
         g.OnButtonDeactivated += i => events.Add(name + "-" + i);
@@ -132,7 +133,7 @@ public class NguiRadioGroupTests : NguiTest
     static IEnumerable<bool> On(UIRadioButtonGroup g) { return g.buttons.Select(b => b.isEnabled()); }
 
     [Fact]
-    public void WaitforLaysOutTheButtonsAndSilentlyActivatesTheFirst()
+    public void SetUpLaysOutTheButtonsAndSilentlyActivatesTheFirst()
     {
         Build(false);
         Assert.Equal(new[] { 0f, 40f, 80f }, left.buttons.Select(b => b.transform.localPosition.x));
