@@ -18,16 +18,16 @@ public class UITwoStateButton : MonoBehaviour
     /// <summary>
     /// Starts false, so the button shows inactiveSprite until setEnabled(true) is called.
     /// </summary>
-    private bool enabled;
+    private bool buttonEnabled;
     
     public bool isEnabled()
     {
-        return enabled;
+        return buttonEnabled;
     }
 
     public void setEnabled( bool enabled )
     {
-        this.enabled = enabled;
+        buttonEnabled = enabled;
         UpdateImage();
     }
     
@@ -51,7 +51,7 @@ public class UITwoStateButton : MonoBehaviour
         {
             // While enabled, hover state is read from UICamera so a re-enable under the pointer
             // shows the hover sprite at once.
-            if ( enabled )
+            if ( buttonEnabled )
             {
                 target.spriteName = UICamera.IsHighlighted(gameObject) ? hoverSprite : activeSprite;
             }
@@ -72,7 +72,7 @@ public class UITwoStateButton : MonoBehaviour
     /// </summary>
     void OnHover( bool isOver )
     { 
-        if ( enabled && target != null ) 
+        if ( buttonEnabled && target != null ) 
         { 
             target.spriteName = isOver ? hoverSprite : activeSprite; 
             target.MakePixelPerfect(); 
