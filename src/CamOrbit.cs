@@ -76,12 +76,7 @@ public class CamOrbit : CameraScript {
     /// <param name="targetposition"></param>
     public void SetTarget(Vector3 targetposition)
     {
-        // Destroys the previous target only if its name contains "OrbitCamTarget", so a scene
-        // object used as the default is kept.
-        if (CamTarget != null && CamTarget.name.Contains("OrbitCamTarget"))
-        {
-            Destroy(CamTarget.gameObject);
-        }
+        DestroyGeneratedTarget();
 
         GameObject Target = new GameObject();
         Target.name = "OrbitCamTarget";
@@ -93,11 +88,23 @@ public class CamOrbit : CameraScript {
     /// </summary>
     public void ResetTarget()
     {
-        if (CamTarget != null && CamTarget != defaultCamTarget && CamTarget.name.Contains("OrbitCamTarget"))
+        if (CamTarget != defaultCamTarget)
+        {
+            DestroyGeneratedTarget();
+        }
+        CamTarget = defaultCamTarget;
+    }
+
+    /// <summary>
+    /// Destroys the current target only if its name contains "OrbitCamTarget", so a scene object
+    /// used as the default is kept.
+    /// </summary>
+    private void DestroyGeneratedTarget()
+    {
+        if (CamTarget != null && CamTarget.name.Contains("OrbitCamTarget"))
         {
             Destroy(CamTarget.gameObject);
         }
-        CamTarget = defaultCamTarget;
     }
 
     protected override void UpdateCam()
